@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no logic of its own.
+/// </summary>
+public class InfoWindow : MonoBehaviour {
+
+	
+}
