@@ -26,7 +26,7 @@ public class BotAttack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (gm.gameState == GameState.game)
+        if (gm.gameState == GameManager.GameState.Play)
         {
             ddd = Vector3.Distance(transform.position, playerTransform.position);
 

@@ -173,7 +173,7 @@ public class BotController : MonoBehaviour
 
     void Update()
     {
-        if (GameManager.Instance.gameState != GameState.game || isded)
+        if (GameManager.Instance.gameState != GameManager.GameState.Play || isded)
         {
             return;
         }

@@ -31,7 +31,7 @@ public class FadeRed : MonoBehaviour
     void Update()
     {
         // The fade freezes while the game is not in the game state.
-        if (gm.gameState == GameState.game)
+        if (gm.gameState == GameManager.GameState.Play)
         {
             if (on)
             {
