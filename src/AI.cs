@@ -36,6 +36,7 @@ public class AI : MonoBehaviour
         animator = GetComponent<Animator>();
         if (male)
             animator.Play("Walk");
+        curNode = FindStartNode();
     }
     private void Awake()
     {
@@ -94,6 +95,7 @@ public class AI : MonoBehaviour
         {
             direct_time_cur = 0;
             StartCoroutine("rotate180");
+            curNode = FindNewNode();
         }
     }
 

@@ -27,6 +27,8 @@ public class MenuManager : MonoBehaviour
     {
         StaticData.Init();
         HidePanel(LevelMenu);
+        if (PlayerPrefs.GetInt("param_level") == 1)
+            ShowPanel(LevelMenu);
         UpdateStars(lvlButton.Length);
         Debug.Log("killer MenuManager Start");
 

@@ -237,6 +237,7 @@ public class PlayerController : MonoBehaviour
             baby.transform.position = (player.transform.position + new Vector3(2, 0, 2));
             baby.transform.SetParent(ally_parent);
             btnBaby.SetActive(false);
+            childs_count++;
         }
         else
         {
@@ -249,6 +250,7 @@ public class PlayerController : MonoBehaviour
             // Removes only the BotController component; the recruited object stays.
             Destroy(b);
             btnPod.SetActive(false);
+            pod_count++;
         }
 
         // Lights the first hidden slot of three. When all three are shown, nothing changes.
