@@ -147,7 +147,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>() => Hierarchy().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public bool CompareTag(string t) => tag == t;
 
         public static GameObject Find(string name) =>

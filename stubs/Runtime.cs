@@ -42,7 +42,6 @@ namespace UnityEngine
             invocations.Clear();
             doomed.Clear();
             SceneName = name;
-            int first = objects.Count;
             building = true;
             try { builder(); }
             finally { building = false; }
@@ -125,35 +124,36 @@ namespace UnityEngine
                 doomed.Add(o);
         }
 
-        // The console: a run of identical lines is collapsed into one with its count.
+        // The console: as Unity's Collapse does, identical lines printed until the next Flush are
+        // shown once, with their count.
         public static Action<string> Output = Console.WriteLine;
-        static string last;
-        static int count;
+        static readonly List<string> lines = new List<string>();
+        static readonly Dictionary<string, int> counts = new Dictionary<string, int>();
 
         internal static void Log(string line)
         {
-            if (line == last)
+            if (counts.ContainsKey(line))
+                counts[line]++;
+            else
             {
-                count++;
-                return;
+                lines.Add(line);
+                counts[line] = 1;
             }
-            Flush();
-            last = line;
-            count = 1;
         }
 
         public static void Flush()
         {
-            if (last != null)
-                Output(count > 1 ? last + "  (x" + count + ")" : last);
-            last = null;
+            foreach (string line in lines)
+                Output(counts[line] > 1 ? line + "  (x" + counts[line] + ")" : line);
+            lines.Clear();
+            counts.Clear();
         }
 
         internal static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null)
                 e = e.InnerException;
-            Debug.LogError(e.GetType().Name + ": " + e.Message);
+            Debug.LogError(e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("UNITY_TRACE") != null ? e.StackTrace : ""));
         }
     }
 
