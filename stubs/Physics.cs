@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: rigidbodies and sphere colliders. Each fixed step moves the bodies
-// and sends trigger and collision messages for pairs that begin or stop to overlap.
+// and sends trigger and collision messages for pairs that stop (first) or begin to overlap.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -98,6 +98,12 @@ namespace UnityEngine
                     if (a.gameObject != b.gameObject && (a.Centre - b.Centre).sqrMagnitude < (a.Radius + b.Radius) * (a.Radius + b.Radius))
                         now.Add((a, b));
                 }
+            foreach ((SphereCollider a, SphereCollider b) in touching.Where(p => !now.Contains(p)).ToList())
+                if ((a.isTrigger || b.isTrigger) && a && b && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+                {
+                    Send(a.gameObject, "OnTriggerExit", b);
+                    Send(b.gameObject, "OnTriggerExit", a);
+                }
             foreach ((SphereCollider a, SphereCollider b) in now.Where(p => !touching.Contains(p)).ToList())
             {
                 if (!a || !b || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
@@ -113,12 +119,6 @@ namespace UnityEngine
                     Send(b.gameObject, "OnCollisionEnter", Hit(b, a));
                 }
             }
-            foreach ((SphereCollider a, SphereCollider b) in touching.Where(p => !now.Contains(p)).ToList())
-                if ((a.isTrigger || b.isTrigger) && a && b && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
-                {
-                    Send(a.gameObject, "OnTriggerExit", b);
-                    Send(b.gameObject, "OnTriggerExit", a);
-                }
             touching = now;
         }
 

@@ -20,6 +20,8 @@ public static class Game
         StaticData.TutorialCompleted = tutorialDone;
         StaticData.Save();
         Time.timeScale = 1;
+        Time.time = 0;
+        Time.frameCount = 0;
         Random.InitState(7);
         Host.Start();
         console.Clear();
