@@ -37,7 +37,7 @@ public class FishMovements : MonoBehaviour {
 		Debug.Log ("Collision");
 		foreach (ContactPoint contact in collision.contacts) {
 			// Each contact overwrites the target, so the last contact's normal wins.
-			rndShift = maxDist * contact.normal;
+			rndShift = transform.position + maxDist * contact.normal;
 			rndShift.y = startingPoint.y;
 		}
 	}

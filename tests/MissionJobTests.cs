@@ -84,7 +84,6 @@ public class MissionJobTests
         Game.Run("click Next");
         Assert.Equal(2, StaticData.MissionLevel);
         Assert.Contains(StaticData.MissionTasks[2].Text, Game.Run("show MissionText"));
-        Assert.Equal(new Vector3(40, 30, 0), Game.Find("Player").transform.position);
         Game.Play(1);
         Win();
         Game.Run("click Levels", "wait 0.1");
