@@ -25,6 +25,7 @@ public static class Host
     {
         Scenes.Register();
         Runtime.LoadScene("menu");
+        Runtime.Frame();
         Runtime.Flush();
     }
 
@@ -105,8 +106,11 @@ public static class Host
             Say(name + " is not " + (button.enabled ? "interactable" : "enabled") + ": the tap does nothing");
         else
         {
-            button.onClick.Invoke();
-            Runtime.Frame();
+            // The tap is handled in a frame; a scene that it loads is up (started) before the next command.
+            int loads = Runtime.SceneLoads;
+            Runtime.Frame(button.onClick.Invoke);
+            if (Runtime.SceneLoads != loads)
+                Runtime.Frame();
         }
     }
 

@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static bool building;
         static string pendingScene;
         public static string SceneName { get; private set; }
+        public static int SceneLoads { get; private set; }
 
         /// <summary>Every object of the scene, inactive ones included, in the order they were made.</summary>
         public static IReadOnlyList<GameObject> Objects => objects;
@@ -42,6 +43,7 @@ namespace UnityEngine
             invocations.Clear();
             doomed.Clear();
             SceneName = name;
+            SceneLoads++;
             building = true;
             try { builder(); }
             finally { building = false; }
@@ -60,8 +62,8 @@ namespace UnityEngine
 
         public static void Press(KeyCode key) => pressed.Add(key);
 
-        /// <summary>One frame of 0.02 s of real time.</summary>
-        public static void Frame()
+        /// <summary>One frame of 0.02 s of real time; the host's input is handled after the Starts.</summary>
+        public static void Frame(Action input = null)
         {
             down.Clear();
             down.UnionWith(pressed);
@@ -75,6 +77,7 @@ namespace UnityEngine
                     b.started = true;
                     b.Send("Start");
                 }
+            input?.Invoke();
             if (Time.timeScale > 0)
             {
                 foreach (MonoBehaviour b in Behaviours())

@@ -10,21 +10,24 @@ public static class Game
 {
     static readonly StringBuilder console = new StringBuilder();
 
-    /// <summary>No saved progress; the host started in "menu". The tutorial is done unless asked for.</summary>
-    public static void Fresh(bool tutorialDone = true)
+    /// <summary>No saved progress; the host started in "menu", whose console it returns. The tutorial
+    /// is done unless asked for.</summary>
+    public static string Fresh(bool tutorialDone = true, int highestLevel = 1)
     {
         Runtime.Output = line => console.AppendLine(line);
         PlayerPrefs.DeleteAll();
         StaticData.Init();
         StaticData.Load();
         StaticData.TutorialCompleted = tutorialDone;
+        StaticData.HigestLevel = highestLevel;
         StaticData.Save();
         Time.timeScale = 1;
         Time.time = 0;
         Time.frameCount = 0;
         Random.InitState(7);
-        Host.Start();
         console.Clear();
+        Host.Start();
+        return console.ToString();
     }
 
     /// <summary>Fresh, then the mission from the level list.</summary>

@@ -3,9 +3,12 @@ using Xunit;
 
 public class MissionJobTests
 {
-    static void Meet(string whale, bool male)
+    // Meets the whale away from the others, which wander.
+    static void Meet(string whale, bool male, float x)
     {
-        Game.Get<BotController>(whale).male = male;
+        BotController bot = Game.Get<BotController>(whale);
+        bot.male = male;
+        bot.transform.position = new Vector3(x, 5, -300);
         Game.Put(whale);
     }
 
@@ -14,7 +17,7 @@ public class MissionJobTests
     {
         Game.Play(1);
         Game.Run("wait 10.5");
-        Meet("Whale1", false);
+        Meet("Whale1", false, -100);
         Assert.False(Game.Find("Baby").activeSelf);
         Assert.Contains("10级", Game.Run("show NeedLevel"));
         Assert.True(Game.Find("NeedLevel").activeSelf);
@@ -23,7 +26,7 @@ public class MissionJobTests
         Assert.Equal(1, Game.Find("Allies").transform.childCount);
         Assert.True(Game.Find("Herd1").activeSelf);
         Assert.Equal(1, Game.Player.childs_count);
-        Meet("Whale3", false);
+        Meet("Whale3", false, 100);
         Assert.False(Game.Find("Baby").activeSelf);
         Assert.Contains("15级", Game.Run("show NeedLevel"));
         Game.Put(new Vector3(0, 30, 0));
@@ -37,7 +40,7 @@ public class MissionJobTests
         Game.Play(1);
         Game.Run("wait 10.5");
         StaticData.PlayerLevel = 5;
-        Meet("Whale2", true);
+        Meet("Whale2", true, -100);
         Game.Run("click Pod");
         GameObject recruit = Game.Find("Whale2");
         Assert.True(recruit.GetComponent<allyScript>().isAlly);
@@ -45,7 +48,7 @@ public class MissionJobTests
         Assert.Null(recruit.GetComponent<BotController>());
         Assert.True(Game.Find("Pod1").activeSelf);
         Assert.Equal(1, Game.Player.pod_count);
-        Meet("Whale4", true);
+        Meet("Whale4", true, 100);
         Assert.False(Game.Find("Pod").activeSelf);
         Assert.Contains("10级", Game.Run("show NeedLevel"));
     }

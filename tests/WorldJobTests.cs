@@ -122,8 +122,10 @@ public class WorldJobTests
     public void AdsShowOnTheSurvivalTimerAndOnLoseAndPauseAndRestartCallTheManager()
     {
         Game.Fresh();
-        Game.Run("click Survival");
+        Assert.Contains("Interstitial ad shows", Game.Run("click Survival"));
+        // Shortened from 4 minutes: a show restarts the countdown, then two more follow in 2.5 s.
         MIBEVO_Show.Instance.timer = 1;
+        MIBEVO_Show.Instance.ShowNow();
         Assert.Contains("Interstitial ad shows (blank stand-in)  (x3)", Game.Run("wait 2.5"));
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("Inner ad", Game.Run("click Pause"));
