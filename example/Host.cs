@@ -145,7 +145,7 @@ public static class Host
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     Say("    " + f.Name + ": " + Format(f.GetValue(c)));
                 foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-                    if (p.GetIndexParameters().Length == 0 && p.Name != "isActiveAndEnabled")
+                    if (p.GetIndexParameters().Length == 0)
                         Say("    " + p.Name + ": " + Value(p, c));
             }
         }

@@ -302,11 +302,11 @@ public static class Scenes
 
         // Allies: the prefab of a baby, and a creature that is no ally.
         pc.ally_parent = Obj("Allies").transform;
-        pc.ally_prefub = Runtime.Prefab(Creature("Ally", null, default));
+        pc.ally_prefub = Runtime.Prefab(Creature("Ally", default));
         pc.ally_prefub.tag = "ally";
         allyScript baby = pc.ally_prefub.GetComponent<allyScript>();
         baby.isAlly = baby.iAmYourChild = true;
-        Creature("Dolphin", null, new Vector3(60, 30, 60));
+        Creature("Dolphin", new Vector3(60, 30, 60));
 
         // The harpoon boat, out of range of both spawn points.
         GameObject harpoon = Runtime.Prefab(Obj("Harpoon"));
@@ -451,9 +451,9 @@ public static class Scenes
         }
     }
 
-    static GameObject Creature(string name, Transform parent, Vector3 position)
+    static GameObject Creature(string name, Vector3 position)
     {
-        GameObject g = Obj(name, parent, position);
+        GameObject g = Obj(name, null, position);
         Rigidbody body = g.AddComponent<Rigidbody>();
         body.useGravity = false;
         body.drag = 2;

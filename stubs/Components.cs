@@ -91,10 +91,9 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        public readonly Dictionary<string, int> parameters = new Dictionary<string, int>();
         public string state { get; private set; }
         public void Play(string stateName) => state = stateName;
-        public void SetInteger(string name, int value) => integers[name] = value;
-        public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
+        public void SetInteger(string name, int value) => parameters[name] = value;
     }
 }

@@ -55,10 +55,8 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
         /// <summary>The impulse that this object gives the other to part them.</summary>
         public Vector3 impulse;
-        public Vector3 relativeVelocity;
         public ContactPoint[] contacts;
     }
 
@@ -66,7 +64,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
         public Transform transform => collider?.transform;
     }
 
@@ -138,8 +135,6 @@ namespace UnityEngine
             return new Collision
             {
                 gameObject = other.gameObject,
-                collider = other,
-                relativeVelocity = relative,
                 impulse = -normal * mass * (Mathf.Max(0, -Vector3.Dot(relative, normal)) + depth / Time.fixedDeltaTime),
                 contacts = new[] { new ContactPoint { point = other.Centre + normal * other.Radius, normal = normal } },
             };
@@ -161,7 +156,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = c, point = origin + d * t, distance = t };
+                    hitInfo = new RaycastHit { collider = c, point = origin + d * t };
                 }
             }
             return hitInfo.collider != null;

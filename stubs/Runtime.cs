@@ -156,7 +156,7 @@ namespace UnityEngine
         {
             while (e is TargetInvocationException && e.InnerException != null)
                 e = e.InnerException;
-            Debug.LogError(e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("UNITY_TRACE") != null ? e.StackTrace : ""));
+            Debug.LogError(e.GetType().Name + ": " + e.Message);
         }
     }
 
