@@ -112,8 +112,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(a.gameObject, "OnCollisionEnter", Hit(a, b));
-                    Send(b.gameObject, "OnCollisionEnter", Hit(b, a));
+                    Send(a.gameObject, "OnCollisionEnter", Hit(a, b, 1));
+                    Send(b.gameObject, "OnCollisionEnter", Hit(b, a, -1));
                 }
             }
             touching = now;
@@ -125,10 +125,11 @@ namespace UnityEngine
                 b.Send(message, argument);
         }
 
-        /// <summary>The collision as `self` sees it: the normal points from the other object to it.</summary>
-        static Collision Hit(SphereCollider self, SphereCollider other)
+        /// <summary>The collision as `self` sees it: the normal points from the other object to it
+        /// (along x, one way for each, when their centres meet).</summary>
+        static Collision Hit(SphereCollider self, SphereCollider other, float side)
         {
-            Vector3 normal = (self.Centre - other.Centre).normalized;
+            Vector3 normal = self.Centre == other.Centre ? Vector3.right * side : (self.Centre - other.Centre).normalized;
             Vector3 relative = (self.GetComponent<Rigidbody>()?.velocity ?? Vector3.zero) - (other.GetComponent<Rigidbody>()?.velocity ?? Vector3.zero);
             float depth = self.Radius + other.Radius - (self.Centre - other.Centre).magnitude;
             float mass = self.GetComponent<Rigidbody>()?.mass ?? 1;

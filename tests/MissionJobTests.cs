@@ -13,7 +13,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void AFemaleGivesABabyFromLevelTenAndTheNextChildNeedsLevelFifteen()
+    public void AFemaleGivesABabyFromLevelTenAndTheNextChildFromLevelFifteen()
     {
         Game.Play(1);
         Game.Run("wait 10.5");
@@ -26,9 +26,15 @@ public class MissionJobTests
         Assert.Equal(1, Game.Find("Allies").transform.childCount);
         Assert.True(Game.Find("Herd1").activeSelf);
         Assert.Equal(1, Game.Player.childs_count);
-        Meet("Whale3", false, 100);
+        Meet("Whale3", false, -100);
         Assert.False(Game.Find("Baby").activeSelf);
         Assert.Contains("15级", Game.Run("show NeedLevel"));
+        // The second baby is born where the first waits: touching allies push apart.
+        StaticData.PlayerLevel = 15;
+        Game.Run("wait 0.1", "click Baby", "wait 0.3");
+        Transform allies = Game.Find("Allies").transform;
+        Assert.Equal(2, Game.Player.childs_count);
+        Assert.True(Vector3.Distance(allies.GetChild(0).position, allies.GetChild(1).position) > 0.2f);
         Game.Put(new Vector3(0, 30, 0));
         Game.Run("wait 5.1");
         Assert.False(Game.Find("NeedLevel").activeSelf);
