@@ -72,11 +72,7 @@ public static class Host
             else
                 Say("Unknown command: " + line);
         }
-        catch (ArgumentException)
-        {
-            Say("Unknown value in: " + line);
-        }
-        catch (FormatException)
+        catch (Exception e) when (e is ArgumentException || e is FormatException)
         {
             Say("Unknown value in: " + line);
         }

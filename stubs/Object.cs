@@ -128,13 +128,8 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type);
             Add(c);
-            if (!Runtime.building && InScene && activeInHierarchy && c is MonoBehaviour b)
-            {
-                b.awoken = true;
-                b.Send("Awake");
-                if (b.enabled)
-                    b.Enable();
-            }
+            if (!Runtime.building && InScene && activeInHierarchy)
+                Wake();
             return c;
         }
 
@@ -298,8 +293,6 @@ namespace UnityEngine
             try { return m.Invoke(this, m.GetParameters().Length == 1 ? new[] { argument } : null); }
             catch (Exception e) { Runtime.Report(e); return null; }
         }
-
-        internal void Call(string method) => Send(method);
 
         internal void Enable()
         {

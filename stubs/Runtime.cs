@@ -65,7 +65,6 @@ namespace UnityEngine
         /// <summary>One frame of 0.02 s of real time; the host's input is handled after the Starts.</summary>
         public static void Frame(Action input = null)
         {
-            down.Clear();
             down.UnionWith(pressed);
             pressed.Clear();
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
@@ -97,7 +96,7 @@ namespace UnityEngine
                 else if (Time.time >= i.next)
                 {
                     i.next += i.rate;
-                    i.owner.Call(i.method);
+                    i.owner.Send(i.method);
                 }
             foreach (Object o in doomed.ToArray())
                 o.Remove();
