@@ -162,7 +162,7 @@ public class PlayerController : MonoBehaviour
         MIBEVO_Show.Instance.show_on_timer = StaticData.MissionLevel == 0;
 
         // Odd levels spawn at L1TR; even levels, including 0, spawn at L2TR.
-        if (gm.playerInfo.LevelCurrent % 2 == 1)
+        if (StaticData.MissionLevel % 2 == 1)
             player.transform.position = L1TR.transform.position;
         else
             player.transform.position = L2TR.transform.position;
@@ -297,6 +297,7 @@ public class PlayerController : MonoBehaviour
         Vector3 tmp = new Vector3();
         while (timer < 1.5f)
         {
+            tmp.x = 0f;
             tmp.z =jumpTraectoryX.Evaluate(timer);
             tmp.y =jumpTraectoryY.Evaluate(timer);
             
@@ -334,6 +335,7 @@ public class PlayerController : MonoBehaviour
         {
             btnFood.SetActive(true);
             btnBaby.SetActive(false);
+            btnPod.SetActive(false);
             attack.interactable = false;
             // The gain repeats on every frame that eatf is above 0.2 and the contact lasts.
             if (eatf > 0.2)
@@ -420,12 +422,14 @@ public class PlayerController : MonoBehaviour
             attack.interactable = true;
             btnFood.SetActive(false);
             btnBaby.SetActive(false);
+            btnPod.SetActive(false);
         }
         else
         {
             attack.interactable = false;
             btnFood.SetActive(false);
             btnBaby.SetActive(false);
+            btnPod.SetActive(false);
         }
     }
     /// <summary>

@@ -86,8 +86,7 @@ public class StaticData {
 	{
 		GoldTotal += value;
 		GoldCurrent += value;
-		// After the last level in the table this index runs past the end of the array.
-		if (GoldTotal > GoldToLevel [PlayerLevel - 1]) {
+		if (PlayerLevel <= GoldToLevel.Length && GoldTotal > GoldToLevel [PlayerLevel - 1]) {
 			GoldTotal -= GoldToLevel [PlayerLevel - 1];
 			PlayerLevel++;
 		}

@@ -64,6 +64,7 @@ public class UpgradeBox : MonoBehaviour {
 		}
 		StaticData.GoldCurrent -= price;
 		StaticData.StatLevels [type]++;
+		StaticData.Save ();
 		gold.text = StaticData.GoldCurrent.ToString ();
 
 		// Once the level goes past the table there is no price left to show, so the item is not

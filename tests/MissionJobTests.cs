@@ -60,6 +60,17 @@ public class MissionJobTests
     }
 
     [Fact]
+    public void ThePodButtonHidesOnceThePlayerLeavesTheMale()
+    {
+        Game.Play(1);
+        StaticData.PlayerLevel = 5;
+        Meet("Whale2", true, -100);
+        Assert.True(Game.Find("Pod").activeSelf);
+        Game.Put(new Vector3(0, 30, 0));
+        Assert.False(Game.Find("Pod").activeSelf);
+    }
+
+    [Fact]
     public void EatingThreeFishWinsAndTheRewardIsPaidOnlyTheFirstTime()
     {
         Game.Play(1);

@@ -90,7 +90,8 @@ public class PlayerJobTests
         Assert.Equal(102, player.barAir.pmax);
         Assert.Equal(77, player.healthCurrent);
         Assert.Equal(StaticData.MissionTasks[2].Text, Game.Get<Text>("MissionText").text);
-        Assert.Equal(new Vector3(40, 30, 0), Game.Find("Player").transform.position);
+        // The mission level, not the saved LevelCurrent, picks the spawn: even levels spawn at L2TR.
+        Assert.Equal(new Vector3(0, 30, 0), Game.Find("Player").transform.position);
         Assert.Equal(GameManager.GameState.Play, GameManager.Instance.gameState);
         Assert.False(Game.Find("Tutorial").activeSelf);
     }
@@ -132,8 +133,11 @@ public class PlayerJobTests
         Assert.InRange(player.position.y, 24, 26);
         Assert.NotEqual(0, Game.Find("whale").transform.eulerAngles.x);
         Assert.Contains("not interactable", Game.Run("wait 1", "click Jump"));
-        Game.Run("slide Height 40", "wait 2.5", "click Jump", "wait 0.7");
+        Game.Run("slide Height 40", "wait 2.5");
+        float x = player.position.x;
+        Game.Run("click Jump", "wait 0.7");
         Assert.True(player.position.y > 50);
+        Assert.Equal(x, player.position.x, 3);
         // Gravity is left off during the scripted jump, even above the surface.
         Assert.False(player.GetComponent<Rigidbody>().useGravity);
         Game.Run("wait 1");

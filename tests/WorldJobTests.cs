@@ -64,6 +64,9 @@ public class WorldJobTests
         Assert.Equal("0", Game.Get<Text>("UpgradeGold").text);
         Assert.False(Game.Find("UpgradeHealth").activeSelf);
         Assert.True(Game.Find("UpgradeEnergy").activeSelf);
+        // A purchase is saved at once.
+        StaticData.Load();
+        Assert.Equal(10, StaticData.StatLevels[StatType.health]);
     }
 
     [Fact]
@@ -100,6 +103,19 @@ public class WorldJobTests
     }
 
     [Fact]
+    public void AtTheLastLevelGoldAddsUpAndNoLevelIsGained()
+    {
+        Game.Play(1);
+        StaticData.PlayerLevel = 29;
+        StaticData.GoldTotal = 30000;
+        Game.Put("Fish1");
+        Assert.DoesNotContain("Exception", Game.Run("click LvlUp", "click Eat", "wait 0.1"));
+        Assert.Equal(30, StaticData.PlayerLevel);
+        Assert.Equal(30020, StaticData.GoldTotal);
+        Assert.DoesNotContain(Runtime.Objects, g => g.name == "Fish1");
+    }
+
+    [Fact]
     public void AWinAndThePlayerDataAreSavedAndReadBackOnTheNextLevelAndTheNextRun()
     {
         Game.Play(1);
@@ -109,8 +125,8 @@ public class WorldJobTests
         foreach (string fish in new[] { "Fish1", "Fish2", "Fish3" })
             Bot(fish).healthCurrent = 0;
         Game.Run("click Next");
-        // An odd level saved in the player data spawns at L1TR.
-        Assert.Equal(new Vector3(40, 30, 0), Game.Find("Player").transform.position);
+        // Mission 2 spawns at L2TR.
+        Assert.Equal(new Vector3(0, 30, 0), Game.Find("Player").transform.position);
         Assert.Equal(77, Game.Player.healthCurrent);
         StaticData.GoldCurrent = StaticData.HigestLevel = 0;
         StaticData.Load();
