@@ -98,6 +98,10 @@ public static class Host
             Say(name + " has no Button");
         else if (!go.activeInHierarchy)
             Say(name + " is not active: the tap does nothing");
+        else if (Mathf.Abs(go.transform.position.x) > Screen.width / 2 || Mathf.Abs(go.transform.position.y) > Screen.height / 2)
+            Say(name + " lies off the screen: the tap does nothing");
+        else if (Cover() is Transform cover && !Within(go.transform, cover))
+            Say(name + " is covered by " + cover.name + ": the tap does nothing");
         else if (!button.enabled || !button.interactable)
             Say(name + " is not " + (button.enabled ? "interactable" : "enabled") + ": the tap does nothing");
         else
@@ -110,10 +114,23 @@ public static class Host
         }
     }
 
+    // Screens that cover the whole screen (the canvas is centred on it): while one is up, a tap
+    // reaches only the buttons on the last one made.
+    static readonly string[] Covers = { "ScreenPause", "ScreenWin", "ScreenLose", "Tutorial" };
+
+    static Transform Cover() => Runtime.Objects.LastOrDefault(g => Covers.Contains(g.name) && g.activeInHierarchy)?.transform;
+
+    static bool Within(Transform t, Transform cover) => t != null && (t == cover || Within(t.parent, cover));
+
     static void Menu(string name, string item)
     {
         GameObject go = Named(name);
-        foreach (Component c in go?.GetComponents<Component>() ?? new Component[0])
+        if (go == null)
+        {
+            Say("No object named " + name);
+            return;
+        }
+        foreach (Component c in go.GetComponents<Component>())
             foreach (MethodInfo m in c.GetType().GetMethods())
                 if (m.GetCustomAttribute<ContextMenu>()?.menuItem == item)
                 {
@@ -132,7 +149,7 @@ public static class Host
             Say("No object named " + name);
             return;
         }
-        Say(go.name + " (tag " + go.tag + ", active " + go.activeSelf + ", in hierarchy " + go.activeInHierarchy + ") at " + go.transform.position);
+        Say(go.name + " (tag " + go.tag + ", active " + go.activeSelf + ", in hierarchy " + go.activeInHierarchy + ") at " + go.transform.position + ", rotation " + go.transform.eulerAngles);
         foreach (Component c in go.GetComponents<Component>())
         {
             Say("  " + c.GetType().Name);
@@ -165,6 +182,9 @@ public static class Host
             return f.ToString("0.###", Inv);
         if (v is IEnumerable e)
             return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
+        Type t = v.GetType();
+        if (t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsSerializable)
+            return "{ " + string.Join(", ", t.GetFields().Select(f => f.Name + ": " + Format(f.GetValue(v)))) + " }";
         return Convert.ToString(v, Inv);
     }
 }

@@ -139,7 +139,7 @@ public static class Scenes
         pc.healthMax = pc.energyMax = pc.foodMax = 100;
         pc.jumpTraectoryX = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1.5f, 30));
         pc.jumpTraectoryY = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.75f, 12), new Keyframe(1.5f, 0));
-        pc.jumpTraectoryRot = new AnimationCurve(new Keyframe(0, -20), new Keyframe(1.5f, 20));
+        pc.jumpTraectoryRot = new AnimationCurve(new Keyframe(0, -20), new Keyframe(1.1f, 20), new Keyframe(1.4f, 0));
 
         foreach (string sound in new[] { "soundPunch", "soundEat", "soundWin", "soundEnemyHit", "soundBearDie", "soundBearHit", "soundWhale", "soundHit" })
             Obj(sound).AddComponent<AudioSource>();
@@ -156,11 +156,12 @@ public static class Scenes
         pc.barAir = MakeBar("AirBar", hud, Color.white);
         GameObject pause = gm.screenPause = Hide(Ui("ScreenPause", canvas));
         StatisticBox statistic = pc.statistic = Hide(Ui("MenuWindow", canvas).AddComponent<StatisticBox>());
-        UpgradeBox upgrades = Hide(Ui("UpgradeBox", canvas).AddComponent<UpgradeBox>());
+        UpgradeBox upgrades = Hide(Ui("UpgradeBox", statistic.transform).AddComponent<UpgradeBox>());
+        // Attack and Jump are laid out for 4:3; the Resizer stretches their x to the 16:9 screen.
         pc.attack = Btn("Attack", hud, pc.PlayerAttack, () => pc.attack_timer.Show());
-        pc.attack.transform.localPosition = new Vector3(500, -300, 0);
+        pc.attack.transform.localPosition = new Vector3(450, -300, 0);
         pc.jump = Btn("Jump", hud, pc.PlayerJump);
-        pc.jump.transform.localPosition = new Vector3(400, -300, 0);
+        pc.jump.transform.localPosition = new Vector3(350, -300, 0);
         pc.btnFood = Hide(Btn("Eat", hud, pc.PlayerFood).gameObject);
         pc.btnBaby = Hide(Btn("Baby", hud, pc.MakeBaby).gameObject);
         pc.btnPod = Hide(Btn("Pod", hud, pc.MakeBaby).gameObject);
@@ -206,7 +207,7 @@ public static class Scenes
         fade.color = Color.red;
         fade.speed = 0.3f;
 
-        // The menu window with the statistics, and the upgrade box.
+        // The menu window with the statistics, and the upgrade box in it.
         Transform window = statistic.transform;
         statistic.level = Label("Level", window);
         statistic.health = Label("Health", window);
@@ -330,6 +331,7 @@ public static class Scenes
         clock.txtb = Label("ClockShadow", hud);
         Sky sky = Obj("Sky").AddComponent<Sky>();
         sky.Hour = 14;
+        sky.SecondsPerHour = 30;
         GameObject day = Obj("DayRenderer");
         day.AddComponent<Renderer>();
         day.AddComponent<RenderAtDay>().sky = sky;

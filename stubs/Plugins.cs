@@ -54,10 +54,19 @@ public class MyGameManagerController
     }
 }
 
-/// <summary>The sky asset's component: day from 6 to 18 by the hour that the scene sets.</summary>
+/// <summary>The sky asset's component: day from 6 to 18. The hour that the scene sets goes on with
+/// game time, SecondsPerHour a game hour.</summary>
 public class Sky : MonoBehaviour
 {
     public float Hour = 12;
+    public float SecondsPerHour;
+
+    void Update()
+    {
+        if (SecondsPerHour > 0)
+            Hour = (Hour + Time.deltaTime / SecondsPerHour) % 24;
+    }
+
     public bool IsDay => Hour >= 6 && Hour < 18;
     public bool IsNight => !IsDay;
 }

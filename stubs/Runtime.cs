@@ -76,7 +76,10 @@ namespace UnityEngine
                     b.started = true;
                     b.Send("Start");
                 }
-            input?.Invoke();
+            // An error in the host's input (a button's handler) is logged, and the frame goes on.
+            if (input != null)
+                try { input(); }
+                catch (Exception e) { Report(e); }
             if (Time.timeScale > 0)
             {
                 foreach (MonoBehaviour b in Behaviours())

@@ -76,6 +76,32 @@ public class PlayerJobTests
     }
 
     [Fact]
+    public void ATapReachesOnlyAButtonOnScreenAndOnTopAndAnErrorInItIsLogged()
+    {
+        Game.Fresh();
+        Assert.Contains("Level2 lies off the screen", Game.Run("click Level2"));
+        Assert.Equal("menu", Runtime.SceneName);
+        Game.Play(1, false);
+        Assert.Contains("Pause is covered by Tutorial", Game.Run("click Pause"));
+        Assert.Contains("Attack is covered by Tutorial", Game.Run("click Attack"));
+        Assert.False(Game.Find("ScreenPause").activeSelf);
+        Game.Get<Button>("Clicker").onClick.AddListener(() => throw new System.InvalidOperationException("broken"));
+        Assert.Contains("InvalidOperationException: broken", Game.Run("click Clicker"));
+    }
+
+    [Fact]
+    public void ShowPrintsTheRotationAndAStructsFieldsAndMenuSaysWhenNoObjectHasTheName()
+    {
+        Game.Play(1);
+        Game.Find("Player").transform.eulerAngles = new Vector3(0, 90, 0);
+        string shown = Game.Run("show Player", "show GameManager", "menu Nobody CLEAR");
+        Assert.Contains("rotation (0.00, 90.00, 0.00)", shown);
+        Assert.Contains("playerInfo: { LevelCurrent: 0, ", shown);
+        Assert.Contains("GAMEMODE: 0 }", shown);
+        Assert.Contains("No object named Nobody", shown);
+    }
+
+    [Fact]
     public void GameStartsFromSavedStatsWithTheMissionTextAtTheSpawnOfTheLevelParity()
     {
         Game.Fresh();
@@ -141,6 +167,7 @@ public class PlayerJobTests
         // Gravity is left off during the scripted jump, even above the surface.
         Assert.False(player.GetComponent<Rigidbody>().useGravity);
         Game.Run("wait 1");
+        Assert.Equal(0, player.forward.y, 3);
         Game.Put(new Vector3(0, 44, 0));
         Assert.True(player.GetComponent<Rigidbody>().useGravity);
     }

@@ -64,6 +64,8 @@ public class WorldJobTests
         Assert.Equal("0", Game.Get<Text>("UpgradeGold").text);
         Assert.False(Game.Find("UpgradeHealth").activeSelf);
         Assert.True(Game.Find("UpgradeEnergy").activeSelf);
+        Game.Run("click CloseMenu");
+        Assert.False(Game.Find("UpgradeBox").activeInHierarchy);
         // A purchase is saved at once.
         StaticData.Load();
         Assert.Equal(10, StaticData.StatLevels[StatType.health]);
@@ -165,18 +167,20 @@ public class WorldJobTests
         Env env = Game.Get<Env>("Env");
         env.on = true;
         env.raint = 0.5f;
-        Game.Get<Sky>("Sky").Hour = 22;
+        Game.Get<Sky>("Sky").Hour = 17.95f;
         Game.Put(new Vector3(-300, 30, -40), 0.3f);
         Assert.True(RenderSettings.ambientLight.r < clear.r - 0.1f);
         Assert.NotEqual(0, env.transform.childCount);
         Assert.NotEqual(frame, caustics.GetTexture("_ShadowTex"));
-        Assert.False(Game.Get<Renderer>("DayRenderer").enabled);
-        Assert.True(Game.Get<Renderer>("NightRenderer").enabled);
+        Assert.True(Game.Get<Renderer>("DayRenderer").enabled);
         Assert.Equal(new Vector3(-300, 80, -40), Game.Find("Clouds").transform.position);
         Assert.False(Game.Find("Rock1").activeSelf);
         Assert.True(Game.Find("Rock6").activeSelf);
         Game.Run("wait 2");
         Assert.Equal(0, env.transform.childCount);
+        // The sky's hour goes on with game time, 30 s an hour: night falls at 18.
+        Assert.False(Game.Get<Renderer>("DayRenderer").enabled);
+        Assert.True(Game.Get<Renderer>("NightRenderer").enabled);
         FishMovements fish = Game.Get<FishMovements>("School1");
         Assert.NotEqual(fish.startingPoint, fish.transform.position);
         Vector3 other = fish.transform.position + Vector3.left * 1.5f;
