@@ -87,7 +87,8 @@ public static class Host
         return all.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<Button>() != null) ?? all.FirstOrDefault();
     }
 
-    /// <summary>A tap: it does nothing, and says why, unless the button can be pressed.</summary>
+    /// <summary>A tap: it does nothing, and says why, unless the button can be pressed. The canvas is
+    /// centred on the screen.</summary>
     static void Click(string name)
     {
         GameObject go = Named(name);
@@ -114,8 +115,8 @@ public static class Host
         }
     }
 
-    // Screens that cover the whole screen (the canvas is centred on it): while one is up, a tap
-    // reaches only the buttons on the last one made.
+    // Screens that cover the whole screen: while one is up, a tap reaches only the buttons on the
+    // last one made, which is drawn on top.
     static readonly string[] Covers = { "ScreenPause", "ScreenWin", "ScreenLose", "Tutorial" };
 
     static Transform Cover() => Runtime.Objects.LastOrDefault(g => Covers.Contains(g.name) && g.activeInHierarchy)?.transform;
