@@ -184,7 +184,7 @@ public static class Host
         if (v is IEnumerable e)
             return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
         Type t = v.GetType();
-        if (t.IsValueType && !t.IsPrimitive && !t.IsEnum && (t.Attributes & TypeAttributes.Serializable) != 0)
+        if (t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsDefined(typeof(SerializableAttribute), false))
             return "{ " + string.Join(", ", t.GetFields().Select(f => f.Name + ": " + Format(f.GetValue(v)))) + " }";
         return Convert.ToString(v, Inv);
     }
