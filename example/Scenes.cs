@@ -370,7 +370,7 @@ public static class Scenes
             waypoint.possibleNodes = new GameObject[6];
             waypoint.trafficNode = i == 0;
             waypoint.trafficLight = light;
-            waypoint.noCollisions = i != 3;
+            waypoint.noCollisions = i == 3;
             if (i == 3)
                 node.AddComponent<Rigidbody>().isKinematic = true;
         }

@@ -80,14 +80,14 @@ public class BotController : MonoBehaviour
     {
         set
         {
+            if (isded)
+                return;
             _healthCurrent = value;
             if (_healthCurrent <= 0)
             {
                 isded = true;
 
 
-                // Runs on every set that is 0 or less, so a bot that is hit again after dying
-                // raises OnDeath and pays gold again.
                 if (OnDeath != null)
                 {
                     OnDeath(type);

@@ -64,10 +64,9 @@ public class MIBEVO_Show : MonoBehaviour {
 
 	void OnEnable ()
 	{
-		// first_time_shown is never set here, so every enable can show an ad while
-		// show_on_first_run is true.
 		if (show_on_first_run && !first_time_shown) {
 			ShowNow ();
+			first_time_shown = true;
 		}
 
 		Heyzap.HZInterstitialAd.Fetch ();

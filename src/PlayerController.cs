@@ -283,6 +283,8 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void PlayerJump()
     {
+        if (jumping)
+            return;
         player.GetComponent<Rigidbody>().isKinematic = true;
         jumping = true;
         StartCoroutine("jump_timer");
@@ -340,9 +342,9 @@ public class PlayerController : MonoBehaviour
             // The gain repeats on every frame that eatf is above 0.2 and the contact lasts.
             if (eatf > 0.2)
             {
-                healthCurrent += 5;
-                energyCurrent += 5;
-                foodCurrent += 10;
+                healthCurrent = Mathf.Min(healthCurrent + 5, barHealth.pmax);
+                energyCurrent = Mathf.Min(energyCurrent + 5, barEnergy.pmax);
+                foodCurrent = Mathf.Min(foodCurrent + 10, barFood.pmax);
                 SoundPlay("soundEat");
                 BotController b;
                 b = PTC.colobj.GetComponent<BotController>();
@@ -562,7 +564,7 @@ public class PlayerController : MonoBehaviour
             ft += Time.deltaTime;
         if (ft > 3)
         {
-            energyCurrent++;
+            energyCurrent = Mathf.Min(energyCurrent + 1, barEnergy.pmax);
             ft = 0;
         }
 

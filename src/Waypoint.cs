@@ -81,7 +81,7 @@ public class Waypoint : MonoBehaviour
                 }
             }
         }
-        if (this.noCollisions)
+        if (!this.noCollisions)
             return;
         GetComponent<Rigidbody>().detectCollisions = false;
     }

@@ -26,7 +26,7 @@ group1 = GameObject.FindGameObjectsWithTag("lodobj");
 
 void Update ()
 {
-	if (on)
+	if (on && group1.Length > 0)
 	{
 	for(int i=0; i<iupd; i++)
 	{

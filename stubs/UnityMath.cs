@@ -265,6 +265,7 @@ public static class Mathf
 
     public static float Abs(float f) => Math.Abs(f);
     public static float Max(float a, float b) => a > b ? a : b;
+    public static int Min(int a, int b) => a < b ? a : b;
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
     public static float Sqrt(float f) => (float)Math.Sqrt(f);

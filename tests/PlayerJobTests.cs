@@ -166,7 +166,8 @@ public class PlayerJobTests
         Assert.Equal(x, player.position.x, 3);
         // Gravity is left off during the scripted jump, even above the surface.
         Assert.False(player.GetComponent<Rigidbody>().useGravity);
-        Game.Run("wait 1");
+        // A second press during the jump is ignored: the one jump ends level.
+        Game.Run("click Jump", "wait 1");
         Assert.Equal(0, player.forward.y, 3);
         Game.Put(new Vector3(0, 44, 0));
         Assert.True(player.GetComponent<Rigidbody>().useGravity);
@@ -182,6 +183,9 @@ public class PlayerJobTests
         Assert.Equal(82, p.energyCurrent);
         Assert.InRange(p.airCurrent, 80, 90);
         Assert.Equal(p.airCurrent, p.barAir.pcur);
+        p.energyCurrent = p.barEnergy.pmax;
+        Game.Run("wait 3.1");
+        Assert.Equal(p.barEnergy.pmax, p.energyCurrent);
         Game.Run("slide Height 40", "wait 2.5");
         Assert.Equal(100, p.airCurrent);
         Assert.Equal(0, Red);
@@ -237,6 +241,10 @@ public class PlayerJobTests
         orca.healthCurrent = 0;
         Game.Run("wait 0.1");
         Assert.Equal(45, StaticData.GoldCurrent);
+        // Hit again, the dead bot pays no more.
+        orca.healthCurrent -= 20;
+        Game.Run("wait 0.1");
+        Assert.Equal(45, StaticData.GoldCurrent);
         Assert.InRange(orca.transform.eulerAngles.z, 179, 181);
         Game.Run("wait 25");
         Assert.False(orca);
@@ -272,5 +280,10 @@ public class PlayerJobTests
         Assert.DoesNotContain(Runtime.Objects, g => g.name == "Fish1");
         Assert.Equal(1, Plays("soundEat"));
         Assert.Equal("完成: 1 / 3", Game.Get<Text>("MissionProgress").text);
+        // A gain stops at the bar's maximum.
+        p.foodCurrent = p.barFood.pmax - 3;
+        Game.Put("Fish2", 1);
+        Game.Run("click Eat", "wait 0.1");
+        Assert.Equal(p.barFood.pmax, p.foodCurrent);
     }
 }

@@ -153,6 +153,17 @@ public class WorldJobTests
         // The ad closed, yet time stays stopped behind the Lose screen.
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, AudioListener.volume);
+        // The first-run ad shows on the first enable only.
+        MIBEVO_Show.Instance.show_on_first_run = true;
+        System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+        Runtime.Output = lines.Add;
+        for (int i = 0; i < 2; i++)
+        {
+            Game.Find("Ads").SetActive(false);
+            Game.Find("Ads").SetActive(true);
+        }
+        Runtime.Flush();
+        Assert.Equal(new[] { "Interstitial ad shows (blank stand-in)" }, lines.Where(l => l.StartsWith("Interstitial")));
     }
 
     [Fact]
@@ -198,6 +209,8 @@ public class WorldJobTests
         TrafficLight light = Game.Get<TrafficLight>("TrafficLight");
         AI walker = Game.Get<AI>("Walker1");
         Assert.Equal("Node2", node1.possibleNodes[0].name);
+        // Node4, set to take no collisions, takes none.
+        Assert.False(Game.Get<Rigidbody>("Node4").detectCollisions);
         Game.Run("wait 4");
         Assert.True(light.redLight && node1.redLight);
         Assert.Equal("Node1", walker.curNode.name);
