@@ -77,12 +77,12 @@ public class AI : MonoBehaviour
                 if(Action != null)
                     animator.SetInteger("switch", 0);
             }
-            else if (speed == (2))
+            else if (speed == 2)
             {
                 if(Walk != null)
                     animator.SetInteger("switch", 1);
             }
-            else if (speed >= (6))
+            else if (speed >= 6)
             {
             }
         }

@@ -39,7 +39,7 @@ public class Bar : MonoBehaviour
             }
         }
         // pmax must be above zero for this to work; SetMax refuses values of zero or less.
-        dx = ((float)pcur / (float)pmax);
+        dx = ((float)pcur / pmax);
         if (dx > 1)
         {
             dx = 1;
@@ -64,7 +64,7 @@ public class Bar : MonoBehaviour
     {
         // Recomputed every frame, so a direct change to pcur or pmax in the inspector still shows
         // up on the bar.
-        dx = ((float)pcur / (float)pmax);
+        dx = ((float)pcur / pmax);
         if (dx > 1)
         {
             dx = 1;

@@ -28,7 +28,7 @@ public class Env : MonoBehaviour {
 		if (t > 0.1f) {
 			t = 0.0f;
 			for (int i = 0; i < 3; i++) {
-				go = Instantiate(rain, transform.position + new Vector3(Random.Range(-rr, rr), 0, Random.Range(-rr, rr)), transform.rotation) as GameObject;
+				go = Instantiate(rain, transform.position + new Vector3(Random.Range(-rr, rr), 0, Random.Range(-rr, rr)), transform.rotation);
 				go.transform.LookAt(camtr);
 				go.transform.rotation = Quaternion.Euler(0, go.transform.rotation.eulerAngles.y, 0);
 				go.transform.parent = transform;

@@ -22,7 +22,7 @@ public class HealthIndicator : MonoBehaviour
 		{
 			// Ten steps, with 0.1 taken off so an exact boundary lights one segment fewer.
 			// Example: 55/100 gives 5.4, so segments 0 to 5 are lit.
-			proc = ((float)botc.healthCurrent / (float)botc.healthMax) * 10 - 0.1f;
+			proc = ((float)botc.healthCurrent / botc.healthMax) * 10 - 0.1f;
 			
 			if (proc > i)
 			{

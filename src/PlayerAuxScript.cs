@@ -13,7 +13,7 @@ public class PlayerAuxScript : MonoBehaviour {
 	public void Insert ()
 	{
 		for (int i = 0; i < parents.Length; i++) {
-			GameObject obj = Object.Instantiate (inst) as GameObject;
+			GameObject obj = Object.Instantiate (inst);
 			obj.transform.SetParent (parents [i]);
 			obj.transform.localPosition = Vector3.zero;
 			// Sets world rotation rather than local, so the copy stays unrotated whatever the

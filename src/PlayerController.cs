@@ -176,7 +176,7 @@ public class PlayerController : MonoBehaviour
     {
         if (eatf == 0 && attackf == 0)
             animstate = 0;
-        player.transform.Rotate((new Vector3(0, gm.JoyPos.x * turnSpeed * 0.9f, 0)));
+        player.transform.Rotate(new Vector3(0, gm.JoyPos.x * turnSpeed * 0.9f, 0));
     }
     /// <summary>
     /// Ignored while an eat or attack timer runs. Integer Random.Range(1, 4) yields 1 to 3, so

@@ -45,7 +45,7 @@ public class UpgradeBox : MonoBehaviour {
 		foreach (var item in items) {
 			// The fill is the level over the number of prices, so level 10 of 10 shows full and
 			// hides the buy button.
-			float percentage = (float)StaticData.StatLevels [item.Key] / (float)StaticData.StatUpgradePrices [item.Key].Length;
+			float percentage = (float)StaticData.StatLevels [item.Key] / StaticData.StatUpgradePrices [item.Key].Length;
 			item.Value.SetValue (percentage, StaticData.GetUpgradePrice (item.Key)); 
 		}
 		// The crit icon unlocks from player level 21.
@@ -70,7 +70,7 @@ public class UpgradeBox : MonoBehaviour {
 		// Once the level goes past the table there is no price left to show, so the item is not
 		// refreshed.
 		if (StaticData.StatLevels [type] != StaticData.StatUpgradePrices [type].Length + 1) {
-			float percentage = (float)StaticData.StatLevels [type] / (float)StaticData.StatUpgradePrices [type].Length;
+			float percentage = (float)StaticData.StatLevels [type] / StaticData.StatUpgradePrices [type].Length;
 			items [type].SetValue (percentage, StaticData.GetUpgradePrice (type));
 		}	
 	}
