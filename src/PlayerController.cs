@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Drives the player whale while gm.gameState is 0: steering, height, stat drain, and the action
+/// Drives the player whale while gm.gameState is Play: steering, height, stat drain, and the action
 /// buttons chosen from the current trigger contact.
 /// </summary>
 public class PlayerController : MonoBehaviour
@@ -521,7 +521,7 @@ public class PlayerController : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (gm.gameState != 0)
+        if (gm.gameState != GameManager.GameState.Play)
             return;
         if (eatf == 0 && attackf == 0)
         {
@@ -538,7 +538,7 @@ public class PlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (gm.gameState != 0)
+        if (gm.gameState != GameManager.GameState.Play)
             return;
         ChangeWhaleHeight();
         if (gm.JoyPos.x != 0 || gm.JoyPos.y != 0)
@@ -621,7 +621,7 @@ public class PlayerController : MonoBehaviour
 
         if (gm.JoyPos.x == 0 && gm.JoyPos.y == 0)
         {
-             GameObject.Find("SingleJoyBack").GetComponent<GUITexture>().color = new Color(1, 1, 1, 00f);
+             GameObject.Find("SingleJoyBack").GetComponent<GUITexture>().color = new Color(1, 1, 1, 0f);
         }
         else
         {
