@@ -51,12 +51,12 @@ public class AI : MonoBehaviour
     /// </summary>
     IEnumerator rotate180()
     {
-        float dc = 0;
+        float turned = 0;
 
         rotating = true;
-        while (dc < 180)
+        while (turned < 180)
         {
-            dc += 0.1f;
+            turned += 0.1f;
             transform.Rotate(0, 0.1f, 0);
             yield return null;
         }
@@ -112,21 +112,21 @@ public class AI : MonoBehaviour
     /// </summary>
     public GameObject FindStartNode()
     {
-        GameObject bestX = gameObject;
+        GameObject closest = gameObject;
         GameObject[] gos = GameObject.FindGameObjectsWithTag("Node");
         float distance = float.PositiveInfinity;
         Vector3 position = transform.position;
         foreach (GameObject go in gos)
         {
             Vector3 diff = (go.transform.position - position);
-            float curent = diff.sqrMagnitude;
-            if (curent < distance)
+            float current = diff.sqrMagnitude;
+            if (current < distance)
             {
-                bestX = go;
-                distance = curent;
+                closest = go;
+                distance = current;
             }
         }
-        return bestX;
+        return closest;
     }
 
     private void LateUpdate()

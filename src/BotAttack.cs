@@ -11,7 +11,7 @@ public class BotAttack : MonoBehaviour
     Transform playerTransform;
     GameManager gm;
     GameObject go;
-    float ddd;
+    float distance;
 
     public AudioSource harpoon_sound;
 
@@ -28,11 +28,11 @@ public class BotAttack : MonoBehaviour
     {
         if (gm.gameState == GameManager.GameState.Play)
         {
-            ddd = Vector3.Distance(transform.position, playerTransform.position);
+            distance = Vector3.Distance(transform.position, playerTransform.position);
 
             // Fires only within 100 units of the player, counting down once per frame while in
             // range.
-            if (ddd < 100)
+            if (distance < 100)
             {
                 t = t - Time.deltaTime;
 

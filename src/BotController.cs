@@ -201,17 +201,17 @@ public class BotController : MonoBehaviour
             // otherwise the state stays as it is.
             if (Time.frameCount % 10 == 0)
             {
-                int rr = UnityEngine.Random.Range(0, 80);
-                if (rr == 0)
+                int roll = UnityEngine.Random.Range(0, 80);
+                if (roll == 0)
                 {
                     ChangeState(0);
                 }
-                if (rr == 1)
+                if (roll == 1)
                 {
                     ChangeState(1);
                 }
 
-                if (rr == 2)
+                if (roll == 2)
                 {
                     ChangeState(2);
                 }
@@ -221,10 +221,10 @@ public class BotController : MonoBehaviour
             {
                 // Sharks only chase within 80 units and otherwise slow down to a cruise speed of
                 // 1.
-                float dd = Vector3.Distance(GameManager.Instance.PL.transform.position, this.transform.position);
-                if (dd < 80 && agressive)
+                float distance = Vector3.Distance(GameManager.Instance.PL.transform.position, this.transform.position);
+                if (distance < 80 && agressive)
                 {
-                    AttackState(dd);
+                    AttackState(distance);
                 }
                 else
                 {
@@ -251,7 +251,7 @@ public class BotController : MonoBehaviour
     }
 
 
-    private void AttackState(float ddd)
+    private void AttackState(float distance)
     {
         runSpeed = 2.5f;
 
@@ -294,7 +294,7 @@ public class BotController : MonoBehaviour
         {
 			attack_delay = attack_delay_max;
 
-            int rr = UnityEngine.Random.Range(0, 8);
+            int roll = UnityEngine.Random.Range(0, 8);
 
 			// Reach is measured from the head, not from the body's centre.
 			float h = UnityEngine.Vector3.Distance(GameManager.Instance.PL.transform.position, this.head.transform.position);
@@ -319,13 +319,13 @@ public class BotController : MonoBehaviour
         }
 
         // Slows down closer than 20 units and stops closer than 7.
-        if (ddd < 20)
+        if (distance < 20)
         {
             runSpeed = 0.5f;
         }
 
 
-        if (ddd < 7)
+        if (distance < 7)
         {
             runSpeed = 0;
         }

@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
     int lvl;
 
     float airc;
-    float ft;
+    float idleTime;
 
     public GameObject textmission;
     public Text TEXTMISS;
@@ -561,11 +561,11 @@ public class PlayerController : MonoBehaviour
         // Energy regains 1 point per 3 s of idle stick. Time spent moving is not counted, and the
         // counter is not reset by moving.
         if (gm.JoyPos.x == 0 && gm.JoyPos.y == 0)
-            ft += Time.deltaTime;
-        if (ft > 3)
+            idleTime += Time.deltaTime;
+        if (idleTime > 3)
         {
             energyCurrent = Mathf.Min(energyCurrent + 1, barEnergy.pmax);
-            ft = 0;
+            idleTime = 0;
         }
 
         // Below h - 2 counts as underwater. Air drops 1 every 0.4 s, so a full 100 lasts about 40

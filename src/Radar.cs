@@ -8,11 +8,11 @@ public class Radar : MonoBehaviour {
 
 	private const float MAXR = 150f;
 	private const float MAXR2 = 150f;
-	private GameObject[] gr;
+	private GameObject[] blips;
 	public GameObject[] gr2;
 	private Transform pltr;
 	private Transform pltr2;
-	private BotController[] plc;
+	private BotController[] bots;
 	public GameObject[] plc2;
 	public float dist;
 	public float dist2;
@@ -25,58 +25,58 @@ public class Radar : MonoBehaviour {
 	private float y2;
 	private float a2;
 
-	private int FPS = 0;
+	private int frames = 0;
 
 	void Awake () {
 		calpha = new Color(1f, 1f, 1f, 0f);
 		pltr = GameObject.Find("Player").transform;
-		// Bots and blips are found once; blip j is paired with bot j by array index, so gr needs
-		// at least as many entries as plc.
-		plc = FindObjectsOfType<BotController>();
-		gr = GameObject.FindGameObjectsWithTag("RE");
+		// Bots and blips are found once; blip j is paired with bot j by array index, so blips need
+		// at least as many entries as bots.
+		bots = FindObjectsOfType<BotController>();
+		blips = GameObject.FindGameObjectsWithTag("RE");
 		calpha2 = new Color(1f, 1f, 1f, 0f);
 		a = pltr.transform.rotation.eulerAngles.y;
 		a2 = pltr.transform.rotation.eulerAngles.y;
-		print(gr.Length);
-		print(plc.Length);
+		print(blips.Length);
+		print(bots.Length);
 	}
 	
 	void Update () {
-		FPS+=1;
-		if(FPS >= 10){
-			FPS = 0;
+		frames+=1;
+		if(frames >= 10){
+			frames = 0;
 			transform.rotation = Quaternion.Euler(0, 0, a2);
 			transform.rotation = Quaternion.Euler(0, 0, a);
 			// Every blip is cleared to transparent first, so blips of destroyed bots stay hidden.
-			for (int i = 0; i < gr.Length; i++) {
-				gr[i].GetComponent<Image>().color = calpha;
+			for (int i = 0; i < blips.Length; i++) {
+				blips[i].GetComponent<Image>().color = calpha;
 			}
 			int j = 0;
-			while (j < plc.Length) {
-				if (plc[j] != null) {
-					if (plc[j].GetComponent<BotController>() != null) {
-						if (j < plc.Length) {
-							Vector3 v = plc[j].transform.position - pltr.position;
+			while (j < bots.Length) {
+				if (bots[j] != null) {
+					if (bots[j].GetComponent<BotController>() != null) {
+						if (j < bots.Length) {
+							Vector3 v = bots[j].transform.position - pltr.position;
 							// dist is compared with squared distance; a dist of 22500 shows bots
 							// within 150 units.
 							if ( v.sqrMagnitude < dist ) {
-								BotController bc = plc[j];
+								BotController bc = bots[j];
 								// Red for shark, orca or bear, yellow for npc, green for every
 								// other type.
 								if (bc.type == NPCType.shark || bc.type == NPCType.orca || bc.type == NPCType.bear) {
-									gr[j].GetComponent<Image>().color = Color.red;
+									blips[j].GetComponent<Image>().color = Color.red;
 								} else if (bc.type == NPCType.npc) {
-									gr[j].GetComponent<Image>().color = Color.yellow;
+									blips[j].GetComponent<Image>().color = Color.yellow;
 								} else {
-									gr[j].GetComponent<Image>().color = Color.green;
+									blips[j].GetComponent<Image>().color = Color.green;
 								}
 							} else {
-								gr[j].GetComponent<Image>().color = calpha;
+								blips[j].GetComponent<Image>().color = calpha;
 							}
 							a = pltr.rotation.eulerAngles.y;
 							// World x/z offset divided by 6: a bot 60 units east sits 10 units
 							// right.
-							gr[j].transform.localPosition = new Vector3(v.x/6f, v.z/6f, 0);
+							blips[j].transform.localPosition = new Vector3(v.x/6f, v.z/6f, 0);
 						}
 					}
 				}

@@ -13,9 +13,9 @@ public class ShowHide : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		b=false;
-		foreach(GameObject bb in menu)
+		foreach(GameObject item in menu)
 		{
-			if(bb.activeSelf == true)
+			if(item.activeSelf == true)
 			{
 				b=true;
 			}

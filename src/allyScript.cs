@@ -47,20 +47,20 @@ public class allyScript : MonoBehaviour {
 	
 	void Update () {
 
-		BotController neb = null;
+		BotController touched = null;
 		
 		// Only the creature held by the player's trigger collider can become a target. A current
 		// target is kept until it dies or stops being aggressive.
 		if (PTC.colobj != null) {
-			neb = PTC.colobj.GetComponent<BotController>();
+			touched = PTC.colobj.GetComponent<BotController>();
 		}
-		if (neb != null) {
-			if (neb.agressive && neb.isded == false && enemy == null) {
-				enemy = neb.gameObject;
+		if (touched != null) {
+			if (touched.agressive && touched.isded == false && enemy == null) {
+				enemy = touched.gameObject;
 			}
 		}
-		if (neb != null) {
-			if (neb.isded == true) {
+		if (touched != null) {
+			if (touched.isded == true) {
 				enemy = null;
 			}
 		}
