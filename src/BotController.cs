@@ -297,7 +297,7 @@ public class BotController : MonoBehaviour
             int roll = UnityEngine.Random.Range(0, 8);
 
 			// Reach is measured from the head, not from the body's centre.
-			float h = UnityEngine.Vector3.Distance(GameManager.Instance.PL.transform.position, this.head.transform.position);
+			float h = Vector3.Distance(GameManager.Instance.PL.transform.position, this.head.transform.position);
 
             if (h < attack_range) {
 				// A bite always does 3; the damage field is not used here.

@@ -346,8 +346,7 @@ public class PlayerController : MonoBehaviour
                 energyCurrent = Mathf.Min(energyCurrent + 5, barEnergy.pmax);
                 foodCurrent = Mathf.Min(foodCurrent + 10, barFood.pmax);
                 SoundPlay("soundEat");
-                BotController b;
-                b = PTC.colobj.GetComponent<BotController>();
+                BotController b = PTC.colobj.GetComponent<BotController>();
                 if (b != null)
                     b.TryEat();
                 btnFood.SetActive(false);
