@@ -10,12 +10,12 @@ public class Env : MonoBehaviour {
 	private Transform camtr;
 	private Vector3 vu;
 	private float t = 0.0f;
-	private float rr;
+	private float spread;
 	private GameObject go;
 	public float raint = 0.0f;
 
 	void Awake () {
-		rr = 12.0f;
+		spread = 12.0f;
 		vu = new Vector3(0f,10f,0f);
 		pltr = GameObject.Find("Player").transform;
 		camtr = GameObject.Find("Camera").transform;
@@ -28,7 +28,7 @@ public class Env : MonoBehaviour {
 		if (t > 0.1f) {
 			t = 0.0f;
 			for (int i = 0; i < 3; i++) {
-				go = Instantiate(rain, transform.position + new Vector3(Random.Range(-rr, rr), 0, Random.Range(-rr, rr)), transform.rotation);
+				go = Instantiate(rain, transform.position + new Vector3(Random.Range(-spread, spread), 0, Random.Range(-spread, spread)), transform.rotation);
 				go.transform.LookAt(camtr);
 				go.transform.rotation = Quaternion.Euler(0, go.transform.rotation.eulerAngles.y, 0);
 				go.transform.parent = transform;

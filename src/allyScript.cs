@@ -29,13 +29,13 @@ public class allyScript : MonoBehaviour {
 		PTC = FindObjectOfType<PlayerTriggerCollider>();
 		startPos = transform.position;
 
-		// The integer Random.Range excludes its upper bound, so bb is 0 or 1 and about half of
+		// The integer Random.Range excludes its upper bound, so roll is 0 or 1 and about half of
 		// these creatures start out wandering.
-		int bb = Random.Range(0, 2);
-		if (bb==0) {
+		int roll = Random.Range(0, 2);
+		if (roll==0) {
 			changeStand = false;
 		}
-		if (bb == 1) {
+		if (roll == 1) {
 			changeStand = true;
 		}
 		// A child also sets the other flag and is shrunk to 0.6 scale.
